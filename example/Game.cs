@@ -94,6 +94,20 @@ public static class Game
         var cam = new GameObject("Camera", typeof(Camera)) { tag = "MainCamera" };
         cam.transform.SetParent(rig.transform);
         var camSwitch = rig.AddComponent<CameraSwitch>();
+
+        // Built before the objects that show dialogs, so that it updates first: the DPad's centre
+        // release that starts a dialog does not also turn its first line.
+        var canvas = new GameObject("Dialog canvas", typeof(Canvas));
+        new GameObject("Dialog line", typeof(Text)).transform.SetParent(canvas.transform);
+        var dialogs = new GameObject("Dialogs").AddComponent<DialogSystem>();
+        dialogs.DialogsCanvas = canvas.GetComponent<Canvas>();
+        dialogs.XmlAsset = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Dialogs.xml")));
+
+        var catalog = new GameObject("Item catalog").AddComponent<ItemCatalog>();
+        catalog.InvPanel = new GameObject("Inventory panel", typeof(RectTransform));
+        catalog.ItemPrefab = new GameObject("Item", typeof(RectTransform), typeof(Image));
+        catalog.List = new[] { new Item { Name = "Key", Sprite = Blank() } };
+
         camSwitch.PastNode = new GameObject("PastNode");
         camSwitch.FutureNode = new GameObject("FutureNode");
         camSwitch.PastPlayer = Player("Past player", camSwitch.PastNode);
@@ -123,17 +137,6 @@ public static class Game
         portal.AddComponent<PositionTrigger>();
         portal.AddComponent<TimeTravelAction>().TargetTimeline = TimeTravelAction.Timeline.Future;
         camSwitch.FutureNode.SetActive(false);
-
-        var canvas = new GameObject("Dialog canvas", typeof(Canvas));
-        new GameObject("Dialog line", typeof(Text)).transform.SetParent(canvas.transform);
-        var dialogs = new GameObject("Dialogs").AddComponent<DialogSystem>();
-        dialogs.DialogsCanvas = canvas.GetComponent<Canvas>();
-        dialogs.XmlAsset = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Dialogs.xml")));
-
-        var catalog = new GameObject("Item catalog").AddComponent<ItemCatalog>();
-        catalog.InvPanel = new GameObject("Inventory panel", typeof(RectTransform));
-        catalog.ItemPrefab = new GameObject("Item", typeof(RectTransform), typeof(Image));
-        catalog.List = new[] { new Item { Name = "Key", Sprite = Blank() } };
 
         new GameObject("DPad").AddComponent<DPad>();
     }

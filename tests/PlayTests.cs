@@ -73,7 +73,12 @@ public class PlayTests : LevelTest
         Engine.Frame();
         dpad.ReleaseCenter();
         Game.Step();
-        Assert.NotNull(Line);
+        Assert.Equal("An old chest stands by the wall.", Line);
+        dpad.PressCenter();
+        Engine.Frame();
+        dpad.ReleaseCenter();
+        Engine.Frame();
+        Assert.Equal("Inside lies a rusty key. The air starts to shimmer...", Line);
     }
 
     [Fact]
