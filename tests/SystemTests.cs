@@ -71,6 +71,7 @@ public class SystemTests : LevelTest
 
         bool done = false;
         Rig.GoToPast(() => done = true);
+        Assert.Equal(Animator.StringToHash("SwitchToPast"), Rig.GetComponent<Animator>().State);
         Game.PlayClip(Rig);
         Assert.True(done);
         Assert.True(Rig.PastNode.activeInHierarchy);
