@@ -37,7 +37,6 @@ public class DialogSystem : MonoBehaviour
 
         DialogsCanvas.enabled = true;
         lineIdx = -1;
-        MoveToNextLine();
 
         if (freezePlayer)
         {
@@ -48,6 +47,7 @@ public class DialogSystem : MonoBehaviour
         }
 
         this.onCompleted = onCompleted;
+        MoveToNextLine();
     }
 
     public void HideDialog()

@@ -39,7 +39,7 @@ public class SpriteTiler : MonoBehaviour
         propBlocks = Textures.Select(t =>
         {
             var b = new MaterialPropertyBlock();
-            b.AddTexture(0, t);
+            b.AddTexture("_MainTex", t);
             return b;
         }).ToArray();
     }
@@ -48,7 +48,7 @@ public class SpriteTiler : MonoBehaviour
     {
         for (int i = 0; i < propBlocks.Length; ++i)
         {
-            propBlocks[i].SetTexture(0, Textures[i]);
+            propBlocks[i].SetTexture("_MainTex", Textures[i]);
         }
     }
 

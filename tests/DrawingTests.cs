@@ -34,14 +34,14 @@ public class DrawingTests : LevelTest
         var sprite = wall.GetComponent<SpriteRenderer>();
         Assert.False(sprite.enabled);
         Assert.Equal(new[] { (3f, 5f, 0.1f), (5f, 5f, 0.1f) }, Graphics.Drawn.Select(d => (d.matrix.m03, d.matrix.m13, d.matrix.m23)));
-        Assert.All(Graphics.Drawn, d => Assert.Same(sprite.sprite.texture, d.properties.GetTexture(0)));
+        Assert.All(Graphics.Drawn, d => Assert.Same(sprite.sprite.texture, d.properties.GetTexture("_MainTex")));
         Assert.All(Graphics.Drawn, d => Assert.Same(sprite.sharedMaterial, d.material));
 
         var other = new Texture2D(8, 8);
         tiler.Textures[0] = other;
         tiler.UpdatePropBlocks();
         Engine.Frame();
-        Assert.Same(other, Graphics.Drawn[0].properties.GetTexture(0));
+        Assert.Same(other, Graphics.Drawn[0].properties.GetTexture("_MainTex"));
 
         tiler.OnDrawGizmos();
         Assert.Equal((new Vector3(4, 5, 1), new Vector3(4, 2, 2)), Gizmos.Cubes.Single());
@@ -57,7 +57,7 @@ public class DrawingTests : LevelTest
         Engine.Frame();
 
         Assert.Equal(new[] { 1f, 3f }, Graphics.Drawn.Select(d => d.matrix.m13));
-        Assert.All(Graphics.Drawn, d => Assert.Contains(d.properties.GetTexture(0), tiler.Textures));
+        Assert.All(Graphics.Drawn, d => Assert.Contains(d.properties.GetTexture("_MainTex"), tiler.Textures));
     }
 
     [Fact]

@@ -25,6 +25,15 @@ public class SystemTests : LevelTest
         Dialogs.ShowDialog("NoSuchDialog", true);
         Assert.Null(Line);
         Assert.True(Rig.PastPlayer.GetComponent<CharInput>().enabled);
+
+        var lineless = new GameObject("Lineless dialogs").AddComponent<DialogSystem>();
+        lineless.DialogsCanvas = Dialogs.DialogsCanvas;
+        lineless.XmlAsset = new TextAsset("<Dialogs><Dialog Id=\"Empty\" /></Dialogs>");
+        Engine.Frame();
+        done = false;
+        lineless.ShowDialog("Empty", true, () => done = true);
+        Assert.True(done);
+        Assert.True(Rig.PastPlayer.GetComponent<CharInput>().enabled);
     }
 
     [Fact]

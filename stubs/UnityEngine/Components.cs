@@ -166,21 +166,21 @@ namespace UnityEngine
 
     public class MaterialPropertyBlock
     {
-        private Dictionary<int, Texture2D> textures = new Dictionary<int, Texture2D>();
+        private Dictionary<string, Texture2D> textures = new Dictionary<string, Texture2D>();
 
-        public void AddTexture(int nameID, Texture2D value)
+        public void AddTexture(string name, Texture2D value)
         {
-            textures[nameID] = value;
+            textures[name] = value;
         }
 
-        public void SetTexture(int nameID, Texture2D value)
+        public void SetTexture(string name, Texture2D value)
         {
-            textures[nameID] = value;
+            textures[name] = value;
         }
 
-        public Texture2D GetTexture(int nameID)
+        public Texture2D GetTexture(string name)
         {
-            return textures[nameID];
+            return textures[name];
         }
     }
 
