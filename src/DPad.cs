@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class DPad : MonoBehaviour
 {
-    private static bool wasCr, isUp, isDn, isLt, isRt, isCr;
+    private static bool wasCenter, isUp, isDown, isLeft, isRight, isCenter;
 
     private void Start()
     {
@@ -16,7 +16,7 @@ public class DPad : MonoBehaviour
 
     public void LateUpdate()
     {
-        wasCr = isCr;
+        wasCenter = isCenter;
     }
 
     public void PressUp()
@@ -31,49 +31,49 @@ public class DPad : MonoBehaviour
 
     public void PressDown()
     {
-        isDn = true;
+        isDown = true;
     }
 
     public void ReleaseDown()
     {
-        isDn = false;
+        isDown = false;
     }
 
     public void PressLeft()
     {
-        isLt = true;
+        isLeft = true;
     }
 
     public void ReleaseLeft()
     {
-        isLt = false;
+        isLeft = false;
     }
 
     public void PressRight()
     {
-        isRt = true;
+        isRight = true;
     }
 
     public void ReleaseRight()
     {
-        isRt = false;
+        isRight = false;
     }
 
     public void PressCenter()
     {
-        isCr = true;
+        isCenter = true;
     }
 
     public void ReleaseCenter()
     {
-        isCr = false;
+        isCenter = false;
     }
 
     public static float GetAxisH()
     {
         float result = 0;
-        if (isRt) result++;
-        if (isLt) result--;
+        if (isRight) result++;
+        if (isLeft) result--;
         return result;
     }
 
@@ -81,12 +81,12 @@ public class DPad : MonoBehaviour
     {
         float result = 0;
         if (isUp) result++;
-        if (isDn) result--;
+        if (isDown) result--;
         return result;
     }
 
     public static bool GetCenterUp()
     {
-        return wasCr && !isCr;
+        return wasCenter && !isCenter;
     }
 }
